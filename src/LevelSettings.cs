@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class LevelSettings : MonoBehaviour {
+	public float StartTime=10f;
+}
