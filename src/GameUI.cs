@@ -398,7 +398,7 @@ public class GameUI : MonoBehaviour
 
         instanceGameUI.gameTimeText.color = Color.Lerp(instanceGameUI.gameTimeText.color, Color.black, Time.deltaTime);
 
-        if (VehicleControl.instanceControl.gameFinish && !gamePanels.FinishPanel.gameObject.activeSelf)
+        if (AirPlaneControl.instanceAirPlaneControl.gameFinish && !gamePanels.FinishPanel.gameObject.activeSelf)
         {
 
             if (finishObject.GetPassed())
@@ -532,7 +532,7 @@ public class GameUI : MonoBehaviour
         #endregion lostpanel
 
 
-        if (!VehicleControl.instanceControl.gameFinish)
+        if (!AirPlaneControl.instanceAirPlaneControl.gameFinish)
         {
             gameTime = Mathf.MoveTowards(gameTime, 0, (1f * Time.deltaTime));
         }
@@ -566,6 +566,10 @@ public class GameUI : MonoBehaviour
                 {
                     PassdTarget += 1;
                 }
+            }
+            else
+            {
+                PassdTarget += 1;
             }
         }
         if (gameMode == GameMode.TimeMode)
