@@ -73,6 +73,8 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component => (T)Add(typeof(T));
 
+		public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
+
 		public T GetComponent<T>()
 		{
 			foreach (Component c in components)

@@ -21,7 +21,7 @@ namespace UnityEngine
 		internal void Step(float dt)
 		{
 			if ((constraints & RigidbodyConstraints.FreezePosition) != 0) velocity = Vector3.zero;
-			else transform.position += velocity * dt;
+			else if (velocity.magnitude > 0) transform.position += velocity * dt;
 			if ((constraints & RigidbodyConstraints.FreezeRotation) != 0) angularVelocity = Vector3.zero;
 			else if (angularVelocity.magnitude > 0)
 				transform.rotation = (Quaternion.AngleAxis(angularVelocity.magnitude * dt * Mathf.Rad2Deg, angularVelocity) * transform.rotation).normalized;
