@@ -186,7 +186,10 @@ public static class Scenes
 		foreach (Vector3 p in new[] { new Vector3(-100, 60, 0), new Vector3(-100, 60, 200), new Vector3(100, 60, 200), new Vector3(100, 60, 0) })
 			Obj((path.transform.childCount + 1).ToString(), path.transform).transform.position = p;
 		GameObject ai = Obj("AIPlane", new Vector3(0, 60, -50));
-		ai.AddComponent<AirplaneAI>().path = path.transform;
+		AirplaneAI pilot = ai.AddComponent<AirplaneAI>();
+		pilot.path = path.transform;
+		pilot.forwardspeed = 40f;
+		pilot.rotatespeed = 3f;
 		Obj("AIPropeller", ai.transform).AddComponent<rotatePropeller>();
 		OffsetMove water = Obj("Water", new Vector3(0, -0.5f, 200)).AddComponent<OffsetMove>();
 		water.gameObject.AddComponent<Renderer>();
@@ -246,7 +249,7 @@ public static class Scenes
 	{
 		GameObject plane = Vehicle(i);
 		var body = plane.GetComponent<Rigidbody>();
-		plane.AddComponent<AudioSource>();
+		plane.AddComponent<AudioSource>().loop = true;
 		Box<BoxCollider>(plane, new Vector3(4, 1, 4));
 		AirPlaneControl control = plane.AddComponent<AirPlaneControl>();
 		plane.AddComponent<BodyTrigger>();
