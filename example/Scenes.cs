@@ -10,7 +10,7 @@ public static class Scenes
 {
 	public static readonly string[] Names = { "Menu", "TimeMode", "CollectMode" };
 	static readonly int[] unlockNumbers = { 0, 3, 6 };
-	static readonly float[] timeModeStart = { 10f, 9f, 8f }, collectModeStart = { 60f, 50f, 40f };
+	static readonly float[] timeModeStart = { 10f, 9f, 8f }, collectModeStart = { 60f, 55f, 50f };
 	static readonly Color grey = new Color(0.3f, 0.3f, 0.3f);
 
 	public static void Register()

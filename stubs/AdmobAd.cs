@@ -8,7 +8,7 @@ public class AdmobAd
 
 	public static AdmobAd Instance() => instance;
 
-	public void LoadInterstitialAd(bool show) => Console.WriteLine("Ad: interstitial loaded (" + show + ")");
+	public void LoadInterstitialAd(bool option) => Console.WriteLine("Ad: interstitial loaded (" + option + ")");
 
 	public void ShowInterstitialAd() => Console.WriteLine("Ad: interstitial shown");
 }

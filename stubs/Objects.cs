@@ -128,7 +128,6 @@ namespace UnityEngine
 		internal override bool Dead => destroyed || gameObject.destroyed;
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		internal virtual Component Copy() => (Component)MemberwiseClone();
 	}
 
@@ -207,7 +206,7 @@ namespace UnityEngine
 
 		public void Translate(float x, float y, float z) => position += rotation * new Vector3(x, y, z);
 
-		public void Rotate(Vector3 eulers) => localRotation = (localRotation * Quaternion.Euler(eulers)).normalized;
+		public void Rotate(Vector3 eulers) => localRotation = (localRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z)).normalized;
 	}
 
 	public class RectTransform : Transform

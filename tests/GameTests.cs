@@ -109,8 +109,11 @@ public class GameTests
 	{
 		Play.Scene("TimeMode");
 		HControll.instanceHControll.Gas(1);
-		Play.Until(() => Play.Plane.transform.position.z > 250);
 		TriggerFinish gate = GameObject.Find("FinishGate").GetComponent<TriggerFinish>();
+		Play.Until(() => UI.GetCurrentTarget() == 3);
+		Engine.Frames(3);
+		Assert.NotEqual(Vector3.one, gate.transform.localScale);
+		Play.Until(() => Play.Plane.transform.position.z > 250);
 		Assert.True(gate.GetPassed());
 		Assert.Equal(Color.green, gate.GetComponent<Renderer>().materials[1].GetColor("_Color"));
 		HControll.instanceHControll.Gas(0);

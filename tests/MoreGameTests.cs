@@ -13,7 +13,7 @@ public class MoreGameTests
 	[Fact]
 	public void G5_CollectingEverythingOpensTheGateAndTheFinishPanel()
 	{
-		Play.Scene("CollectMode", ("Level", 2));
+		Play.Scene("CollectMode", ("Level", 1));
 		GameObject[] pickups = GameObject.FindGameObjectsWithTag("Target").OrderBy(p => p.transform.position.z).ToArray();
 		Assert.Equal(new[] { "Diamond", "Diamond", "Star", "Star", "Star" }, pickups.Select(p => p.name).OrderBy(n => n));
 		Assert.All(pickups, p => Assert.True(Mathf.Abs(p.transform.position.x) <= 1 && Mathf.Abs(p.transform.position.z - 120) <= 80));
@@ -32,9 +32,9 @@ public class MoreGameTests
 		Play.Until(() => UI.gamePanels.FinishPanel.gameObject.activeSelf);
 		Assert.Equal("Time: " + stopped.ToString("F1"), UI.FinalTimeText.text);
 		Assert.Equal("Best: " + stopped.ToString("F1"), UI.BestTimeText.text);
-		Assert.Equal(stopped, PlayerPrefs.GetFloat("CMBestTime2"));
-		Assert.Equal(2, PlayerPrefs.GetInt("currentCMLevel"));
-		Assert.Equal(2, WhiteStars);
+		Assert.Equal(stopped, PlayerPrefs.GetFloat("CMBestTime1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("currentCMLevel"));
+		Assert.Equal(3, WhiteStars);
 	}
 
 	[Theory]
