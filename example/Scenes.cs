@@ -47,12 +47,11 @@ public static class Scenes
 		return star;
 	}
 
-	static T Box<T>(GameObject g, Vector3 size, bool trigger = false) where T : Collider
+	static void Box(GameObject g, Vector3 size, bool trigger = false)
 	{
-		T box = g.AddComponent<T>();
+		BoxCollider box = g.AddComponent<BoxCollider>();
 		box.size = size;
 		box.isTrigger = trigger;
-		return box;
 	}
 
 	static GameObject Vehicle(int i)
@@ -105,8 +104,8 @@ public static class Scenes
 		Gear(finish, new Vector3(12, 12, 2));
 		finish.AddComponent<TriggerFinish>();
 		Obj("StartPoint", new Vector3(0, 1, 0), "StartPoint");
-		Box<BoxCollider>(Obj("Ground", new Vector3(0, -1, 200)), new Vector3(400, 2, 1000));
-		Box<BoxCollider>(Obj("LostCollider", new Vector3(60, 5, 100), "LostCollider"), new Vector3(10, 10, 10));
+		Box(Obj("Ground", new Vector3(0, -1, 200)), new Vector3(400, 2, 1000));
+		Box(Obj("LostCollider", new Vector3(60, 5, 100), "LostCollider"), new Vector3(10, 10, 10));
 
 		ui.Levels = new GameObject[3];
 		for (int i = 0; i < 3; i++) ui.Levels[i] = Level(i, mode);
@@ -202,7 +201,7 @@ public static class Scenes
 	{
 		g.AddComponent<AudioSource>();
 		g.AddComponent<Renderer>().materials = new[] { new Material(), new Material() };
-		Box<BoxCollider>(g, size, true);
+		Box(g, size, true);
 	}
 
 	static GameObject Level(int i, GameMode mode)
@@ -240,7 +239,7 @@ public static class Scenes
 		GameObject pickup = Obj(name, Vector3.zero, "Target");
 		pickup.AddComponent<AudioSource>();
 		pickup.AddComponent<Renderer>();
-		Box<BoxCollider>(pickup, new Vector3(2, 2, 2), true);
+		Box(pickup, new Vector3(2, 2, 2), true);
 		pickup.AddComponent<TriggerTarget>();
 		return Engine.Prefab(pickup);
 	}
@@ -250,7 +249,7 @@ public static class Scenes
 		GameObject plane = Vehicle(i);
 		var body = plane.GetComponent<Rigidbody>();
 		plane.AddComponent<AudioSource>().loop = true;
-		Box<BoxCollider>(plane, new Vector3(4, 1, 4));
+		Box(plane, new Vector3(4, 1, 4));
 		AirPlaneControl control = plane.AddComponent<AirPlaneControl>();
 		plane.AddComponent<BodyTrigger>();
 		control.body = body;
@@ -271,7 +270,7 @@ public static class Scenes
 	{
 		GameObject wheel = Obj(name, wheels);
 		wheel.transform.localPosition = new Vector3(x, -0.75f, 1);
-		Box<BoxCollider>(wheel, new Vector3(0.5f, 0.5f, 0.5f));
+		Box(wheel, new Vector3(0.5f, 0.5f, 0.5f));
 		return wheel.AddComponent<Rigidbody>();
 	}
 }

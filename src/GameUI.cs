@@ -569,6 +569,7 @@ public class GameUI : MonoBehaviour
             }
             else
             {
+                // Only collected pickups are destroyed, so a destroyed entry counts as passed.
                 PassdTarget += 1;
             }
         }

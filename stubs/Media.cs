@@ -1,5 +1,7 @@
 // Stand-in of the Unity engine (not the engine itself): sound, animation, rendering and camera
-// components. None plays, animates or draws; each keeps the state the scripts set.
+// components. None animates or draws; each keeps the state the scripts set, and a sound played prints
+// a line.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,7 +10,11 @@ namespace UnityEngine
 	{
 		public bool mute, loop, isPlaying;
 		public float pitch = 1f, volume = 1f;
-		public void Play() => isPlaying = true;
+		public void Play()
+		{
+			isPlaying = true;
+			Console.WriteLine("Sound: " + name);
+		}
 	}
 
 	public static class AudioListener

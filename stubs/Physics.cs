@@ -125,8 +125,7 @@ namespace UnityEngine
 			var now = new List<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
-					if ((all[i].attachedRigidbody != null || all[j].attachedRigidbody != null)
-						&& all[i].transform.root != all[j].transform.root && boxes[i].Intersects(boxes[j]))
+					if ((all[i].attachedRigidbody != null || all[j].attachedRigidbody != null) && boxes[i].Intersects(boxes[j]))
 						now.Add((all[i], all[j]));
 			var started = now.FindAll(p => !contacts.Contains(p));
 			contacts.Clear();
