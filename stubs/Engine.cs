@@ -24,17 +24,15 @@ namespace UnityEngine
 
 		internal static int IndexOf(string name) => scenes.FindIndex(s => s.name == name);
 
-		/// <summary>Forgets the scenes, saved settings, input and time, as at a fresh start.</summary>
+		/// <summary>Forgets the scenes, saved settings, input and time, as at a fresh start; the next
+		/// Load replaces the objects.</summary>
 		public static void Reset()
 		{
 			scenes.Clear();
-			objects = new List<GameObject>();
-			doomed.Clear();
 			pending = -1;
-			running = quit = false;
+			quit = false;
 			PlayerPrefs.values.Clear();
 			Input.Clear();
-			Physics.contacts.Clear();
 			Time.timeScale = 1f;
 			Time.now = 0;
 			AudioListener.volume = 1f;
