@@ -122,10 +122,11 @@ namespace UnityEngine
 				if (g.activeInHierarchy && g.GetComponent<Rigidbody>() is Rigidbody body) body.Step(Time.fixedDeltaTime);
 			List<Collider> all = Colliders();
 			var boxes = all.ConvertAll(c => c.bounds);
+			var moving = all.ConvertAll(c => c.attachedRigidbody != null);
 			var now = new List<(Collider, Collider)>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
-					if ((all[i].attachedRigidbody != null || all[j].attachedRigidbody != null) && boxes[i].Intersects(boxes[j]))
+					if ((moving[i] || moving[j]) && boxes[i].Intersects(boxes[j]))
 						now.Add((all[i], all[j]));
 			var started = now.FindAll(p => !contacts.Contains(p));
 			contacts.Clear();
