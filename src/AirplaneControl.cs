@@ -106,7 +106,7 @@ public class AirPlaneControl : MonoBehaviour
      {
         if (instanceAirPlaneControl.timeAllowed > 0)
         {
-           instanceAirPlaneControl.timeLeft = instanceAirPlaneControl.timeLeft - 0.025f;
+           instanceAirPlaneControl.timeLeft = instanceAirPlaneControl.timeLeft - Time.deltaTime;
            if (instanceAirPlaneControl.timeLeft < 0)
             {
                instanceAirPlaneControl.timeLeft = 0;

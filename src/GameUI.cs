@@ -188,7 +188,7 @@ public class GameUI : MonoBehaviour
 
         if (levelLoaded < Levels.Length - 1)
         {
-            if (gameMode == GameMode.TimeMode)
+            if (gameMode == GameMode.TimeMode || gameMode == GameMode.CollectMode)
             {
                 levelLoaded = PlayerPrefs.GetInt("Level", levelLoaded);
                 levelLoaded += 1;
@@ -436,7 +436,7 @@ public class GameUI : MonoBehaviour
                         star1.color = Color.white;
                         PlayerPrefs.SetFloat("LevelStar" + levelLoaded, gameTime);
                     }
-                    else if (gameTime < timeModeSetting.scoreTargetsPassed.NoStar)
+                    else if (gameTime >= timeModeSetting.scoreTargetsPassed.NoStar)
                     {
                         PlayerPrefs.SetFloat("LevelStar" + levelLoaded, gameTime);
                     }

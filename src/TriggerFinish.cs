@@ -24,8 +24,8 @@ public class TriggerFinish : MonoBehaviour {
 	
 	void OnTriggerEnter(Collider other)
 	{
-		// Entries before all targets are reached are ignored.
-		if (gameManager.GetMaxTarget() == gameManager.GetCurrentTarget()){
+		// Entries before all targets are reached, and entries of anything but the player, are ignored.
+		if (gameManager.GetMaxTarget() == gameManager.GetCurrentTarget() && other.gameObject.tag == "Player"){
 			passed = true;
 			transform.localScale = Vector3.one;
 			GetComponent<AudioSource>().Play();

@@ -53,6 +53,7 @@ public class MoreGameTests
 		Engine.Frames(1);
 		Assert.True(UI.gamePanels.FinishPanel.gameObject.activeSelf);
 		Assert.Equal(stars, WhiteStars);
+		Assert.Equal(timeLeft, PlayerPrefs.GetFloat("LevelStar0"));
 	}
 
 	[Theory]
@@ -126,6 +127,10 @@ public class MoreGameTests
 		Assert.Equal("Menu", Engine.sceneName);
 		Assert.Equal(2, PlayerPrefs.GetInt("Level"));
 		Play.Scene("CollectMode");
+		UI.NextLevel();
+		Engine.Frames(1);
+		Assert.Equal("CollectMode", Engine.sceneName);
+		Assert.True(UI.Levels[1].activeSelf);
 		UI.MenuLevel();
 		Engine.Frames(1);
 		Assert.Equal("Menu", Engine.sceneName);
