@@ -12,15 +12,15 @@ public class AirplaneAI : MonoBehaviour
 	void Update()
 	{
 
-		int conter = 1;
+		int counter = 1;
 		foreach (Transform child in path)
 		{
-			if(conter == countPassed)
+			if(counter == countPassed)
 			{
-				relativePos = path.FindChild(conter.ToString()).position - transform.position;
+				relativePos = path.FindChild(counter.ToString()).position - transform.position;
 
 
-				float Distance = Vector3.Distance(transform.position, path.FindChild(conter.ToString()).position);
+				float Distance = Vector3.Distance(transform.position, path.FindChild(counter.ToString()).position);
 				if(Distance < DistancePoint)
 				{
 					countPassed++;
@@ -30,7 +30,7 @@ public class AirplaneAI : MonoBehaviour
 					}
 				}
 			}
-			conter++;
+			counter++;
 		}
 	Quaternion rotation = Quaternion.LookRotation(relativePos);
 	transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Time.deltaTime * rotatespeed);

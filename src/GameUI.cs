@@ -9,7 +9,7 @@ public class GameUI : MonoBehaviour
     public GameObject[] Levels;
     public GameObject[] Cars;
 
-    private GameObject CurrentVechicle, StartPoint;
+    private GameObject CurrentVehicle, StartPoint;
 
 
     public GameMode gameMode = GameMode.TimeMode;
@@ -91,20 +91,20 @@ public class GameUI : MonoBehaviour
     {
         return TargetListObject.Count;
     }
-    private int TMPassdTarget;
+    private int TMPassedTarget;
 
-    private int PassdTarget;
+    private int PassedTarget;
     public int GetCurrentTarget()
     {
-        return PassdTarget;
+        return PassedTarget;
     }
     public Transform GetCurrentVehicleTransform()
     {
-        return CurrentVechicle.transform;
+        return CurrentVehicle.transform;
     }
     public GameObject GetCurrentVehicle()
     {
-        return CurrentVechicle;
+        return CurrentVehicle;
     }
 
     public int currentCar;
@@ -234,7 +234,7 @@ public class GameUI : MonoBehaviour
                 Cars[i].SetActive(false);
             }
         }
-        CurrentVechicle = Cars[currentCar];
+        CurrentVehicle = Cars[currentCar];
 
 
         gameTime = Levels[levelLoaded].GetComponent<LevelSettings>().StartTime;
@@ -242,8 +242,8 @@ public class GameUI : MonoBehaviour
 
         finishObject = GameObject.FindGameObjectWithTag("Finish").GetComponent<TriggerFinish>();
         StartPoint = GameObject.FindGameObjectWithTag("StartPoint");
-        CurrentVechicle.transform.rotation = StartPoint.transform.rotation;
-        CurrentVechicle.transform.position = StartPoint.transform.position;
+        CurrentVehicle.transform.rotation = StartPoint.transform.rotation;
+        CurrentVehicle.transform.position = StartPoint.transform.position;
 
     }
 
@@ -403,7 +403,7 @@ public class GameUI : MonoBehaviour
 
             if (finishObject.GetPassed())
             {
-                CurrentVechicle.GetComponent<AudioSource>().mute = true;
+                CurrentVehicle.GetComponent<AudioSource>().mute = true;
 
 
                 #region TMstar
@@ -554,9 +554,9 @@ public class GameUI : MonoBehaviour
 
 
         #region target
-        int speed = (int)CurrentVechicle.GetComponent<Rigidbody>().velocity.magnitude;
+        int speed = (int)CurrentVehicle.GetComponent<Rigidbody>().velocity.magnitude;
         speedtext.text = speed.ToString();
-        PassdTarget = 0;
+        PassedTarget = 0;
         for (int i = 0; i < TargetListObject.Count; i++)
         {
             if (TargetListObject[i] != null)
@@ -564,19 +564,19 @@ public class GameUI : MonoBehaviour
                 drawTarget(TargetListObject[i].gameObject, TargetList[i]);
                 if (TargetListObject[i].GetComponent<TriggerTarget>().passed)
                 {
-                    PassdTarget += 1;
+                    PassedTarget += 1;
                 }
             }
             else
             {
                 // Only collected pickups are destroyed, so a destroyed entry counts as passed.
-                PassdTarget += 1;
+                PassedTarget += 1;
             }
         }
         if (gameMode == GameMode.TimeMode)
         {
-            timeModeSetting.TargetsText.text = PassdTarget.ToString() + "/" + TargetListObject.Count.ToString();
-            TMPassdTarget = PassdTarget;
+            timeModeSetting.TargetsText.text = PassedTarget.ToString() + "/" + TargetListObject.Count.ToString();
+            TMPassedTarget = PassedTarget;
         }
         else if (gameMode == GameMode.CollectMode)
         {

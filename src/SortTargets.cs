@@ -4,7 +4,7 @@ public class SortTargets : MonoBehaviour
 {
 	int x;
 	public Color pathColor = new Color(1.0f, 0.5f, 0);
-	Transform fristNode;
+	Transform firstNode;
 
 	void Start()
 	{												
@@ -12,7 +12,7 @@ public class SortTargets : MonoBehaviour
 		{
 			if (x == 0)
 			{
-				fristNode = piece.transform;
+				firstNode = piece.transform;
 				x++;
 			}
 		}
