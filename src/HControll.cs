@@ -16,23 +16,23 @@ public class HControll : MonoBehaviour {
     public bool analoge = true;
     public static HControll instanceHControll; // static for callback
 
-	private Vector2 axis2;
-	private float amount2;
-	private bool brakeing2;
+	private Vector2 joystickAxis;
+	private float gasAmount;
+	private bool braking;
 
 
 
 	public void JoystickControl(Vector2 axis){
-        axis2 = axis;
+        joystickAxis = axis;
 
 	}
 
 	public void Gas(float amount){
-		amount2 = amount;
+		gasAmount = amount;
     }
 
 	public void Brake(bool brakeing){
-		brakeing2 = brakeing;
+		braking = brakeing;
     }
 
     void Awake()
@@ -64,25 +64,25 @@ public class HControll : MonoBehaviour {
 
         if (!analoge) {//Digital
             //-Check for key inputs
-            if (Input.GetKeyDown (KeyCode.UpArrow) || Input.GetAxisRaw ("Vertical") > 0f || axis2.y > 0.2f) {                
+            if (Input.GetKeyDown (KeyCode.UpArrow) || Input.GetAxisRaw ("Vertical") > 0f || joystickAxis.y > 0.2f) {                
                 instanceHControll.upDown = true;                
             }                
 
-            if (Input.GetKeyDown (KeyCode.DownArrow) || Input.GetAxisRaw ("Vertical") < 0f || axis2.y < -0.2f) {
+            if (Input.GetKeyDown (KeyCode.DownArrow) || Input.GetAxisRaw ("Vertical") < 0f || joystickAxis.y < -0.2f) {
                 instanceHControll.downDown = true;
             }
                 
-            if (Input.GetKeyDown (KeyCode.LeftArrow) || Input.GetAxisRaw ("Horizontal") < 0f || axis2.x < -0.2f) {
+            if (Input.GetKeyDown (KeyCode.LeftArrow) || Input.GetAxisRaw ("Horizontal") < 0f || joystickAxis.x < -0.2f) {
 
                 instanceHControll.leftDown = true;
             }
                 
-            if (Input.GetKeyDown (KeyCode.RightArrow) || Input.GetAxisRaw ("Horizontal") > 0f || axis2.x > 0.2f) {
+            if (Input.GetKeyDown (KeyCode.RightArrow) || Input.GetAxisRaw ("Horizontal") > 0f || joystickAxis.x > 0.2f) {
 
                 instanceHControll.rightDown = true;
             }
                 
-            if (Input.GetButton ("Jump") || amount2 > 0f) {
+            if (Input.GetButton ("Jump") || gasAmount > 0f) {
                 instanceHControll.throttleDown = true;                
             }
                 
@@ -92,15 +92,15 @@ public class HControll : MonoBehaviour {
             }
 
             if (instanceHControll.upDown || instanceHControll.downDown) {
-                instanceHControll.vertAmount = -axis2.y;
+                instanceHControll.vertAmount = -joystickAxis.y;
             }
 
             if (instanceHControll.leftDown || instanceHControll.rightDown) {
-                instanceHControll.horzAmount = -axis2.x;
+                instanceHControll.horzAmount = -joystickAxis.x;
             }
 
-            if (!brakeing2) {
-                instanceHControll.throttleAmount = amount2;
+            if (!braking) {
+                instanceHControll.throttleAmount = gasAmount;
             } else {
                 instanceHControll.brakeDown = true;
                 instanceHControll.throttleAmount = 1f;
@@ -109,28 +109,28 @@ public class HControll : MonoBehaviour {
 
         } else {//Analog
                 //-Check for key inputs
-            if (Input.GetKeyDown (KeyCode.UpArrow) || Input.GetAxisRaw ("Vertical") > 0f || axis2.y > 0f) {
+            if (Input.GetKeyDown (KeyCode.UpArrow) || Input.GetAxisRaw ("Vertical") > 0f || joystickAxis.y > 0f) {
                 instanceHControll.upDown = true;
 
             }
                 
-            if (Input.GetKeyDown (KeyCode.DownArrow) || Input.GetAxisRaw ("Vertical") < 0f || axis2.y < 0f) {
+            if (Input.GetKeyDown (KeyCode.DownArrow) || Input.GetAxisRaw ("Vertical") < 0f || joystickAxis.y < 0f) {
                 instanceHControll.downDown = true;
 
             }
                 
-            if (Input.GetKeyDown (KeyCode.LeftArrow) || Input.GetAxisRaw ("Horizontal") < 0f || axis2.x < 0f) {
+            if (Input.GetKeyDown (KeyCode.LeftArrow) || Input.GetAxisRaw ("Horizontal") < 0f || joystickAxis.x < 0f) {
 
                 instanceHControll.leftDown = true;
 
             }
                 
-            if (Input.GetKeyDown (KeyCode.RightArrow) || Input.GetAxisRaw ("Horizontal") > 0f || axis2.x > 0f) {
+            if (Input.GetKeyDown (KeyCode.RightArrow) || Input.GetAxisRaw ("Horizontal") > 0f || joystickAxis.x > 0f) {
                 instanceHControll.rightDown = true;
 
             }
                 
-            if (Input.GetButton ("Jump") || amount2 > 0f) {
+            if (Input.GetButton ("Jump") || gasAmount > 0f) {
                 
                 instanceHControll.throttleDown = true;
                                
@@ -142,16 +142,16 @@ public class HControll : MonoBehaviour {
             }
             //-Set the vertical and horizontal amounts if necessary
             if (instanceHControll.upDown || instanceHControll.downDown) {
-                instanceHControll.vertAmount = -axis2.y;
+                instanceHControll.vertAmount = -joystickAxis.y;
             }
 
             if (instanceHControll.leftDown || instanceHControll.rightDown) {
-                instanceHControll.horzAmount = -axis2.x;
+                instanceHControll.horzAmount = -joystickAxis.x;
             }
                         
 
-            if (!brakeing2) {
-                instanceHControll.throttleAmount = amount2;
+            if (!braking) {
+                instanceHControll.throttleAmount = gasAmount;
             } else {
                 instanceHControll.brakeDown = true;
                 instanceHControll.throttleAmount = 1f;

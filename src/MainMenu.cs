@@ -178,17 +178,17 @@ public class MainMenu : MonoBehaviour {
 		/// </summary>
 		public void GetStars()
 		{
-			float GetStars = PlayerPrefs.GetFloat("TMBestScore" + levelNumber, 0);
-			if (GetStars >= 20){
+			float bestScore = PlayerPrefs.GetFloat("TMBestScore" + levelNumber, 0);
+			if (bestScore >= 20){
 				Star1.color = Color.yellow;
 				Star2.color = Color.yellow;
 				Star3.color = Color.yellow;
 				actualStars = 3;
-			}else if (GetStars < 20 && GetStars >= 15){
+			}else if (bestScore < 20 && bestScore >= 15){
 				Star1.color = Color.yellow;
 				Star2.color = Color.yellow;
 				actualStars = 2;
-			}else if (GetStars < 15 && GetStars >= 10){
+			}else if (bestScore < 15 && bestScore >= 10){
 				Star1.color = Color.yellow;
 				actualStars = 1;
 			}
