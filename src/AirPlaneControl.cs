@@ -57,9 +57,9 @@ public class AirPlaneControl : MonoBehaviour
     void Start()
 	{
         animator = pivotBody.GetComponent<Animator>();
-        trail1.gameObject.SetActive(false);
-        trail2.gameObject.SetActive(false);
-        body.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotation;
+        trail1.SetActive(false);
+        trail2.SetActive(false);
+        body.constraints = RigidbodyConstraints.FreezePosition | RigidbodyConstraints.FreezeRotation;
         instanceAirPlaneControl.isControllable = false;
         locked = true;
     }
@@ -141,7 +141,7 @@ public class AirPlaneControl : MonoBehaviour
             {
                 locked = false;
                 instanceAirPlaneControl.isControllable = true;
-                body.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
+                body.constraints = RigidbodyConstraints.None;
                 
             }
             
@@ -167,13 +167,13 @@ public class AirPlaneControl : MonoBehaviour
 
                 if (lastThrottleDown && !HControll.instanceHControll.throttleDown)
                 {
-                    trail1.gameObject.SetActive(false);
-                    trail2.gameObject.SetActive(false);
+                    trail1.SetActive(false);
+                    trail2.SetActive(false);
                 }
                 if (HControll.instanceHControll.throttleDown && !lastThrottleDown)
                 {
-                    trail1.gameObject.SetActive(true);
-                    trail2.gameObject.SetActive(true);
+                    trail1.SetActive(true);
+                    trail2.SetActive(true);
                 }
             }
             else
@@ -253,7 +253,7 @@ public class AirPlaneControl : MonoBehaviour
 		    }
         
         
-            Vector3 forceVector = body.transform.forward*Time.fixedDeltaTime*forwardForce*enginePercent*(1f);
+            Vector3 forceVector = body.transform.forward*Time.fixedDeltaTime*forwardForce*enginePercent;
         
    
 

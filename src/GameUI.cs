@@ -268,11 +268,11 @@ public class GameUI : MonoBehaviour
             CMbestTime = PlayerPrefs.GetFloat("CMBestTime" + levelLoaded);
         }
 
-        audioToggle.isOn = PlayerPrefs.GetInt("AudioActive") == 0 ? true : false;
+        audioToggle.isOn = PlayerPrefs.GetInt("AudioActive") == 0;
         AudioListener.volume = PlayerPrefs.GetInt("AudioActive") == 0 ? 1f : 0f;
 
-        musicToggle.isOn = PlayerPrefs.GetInt("MusicActive") == 0 ? true : false;
-        Music.mute = PlayerPrefs.GetInt("MusicActive") == 0 ? false : true;
+        musicToggle.isOn = PlayerPrefs.GetInt("MusicActive") == 0;
+        Music.mute = PlayerPrefs.GetInt("MusicActive") != 0;
 
         createTarget(radarSetting.tagFilter);
 

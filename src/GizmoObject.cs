@@ -10,8 +10,7 @@ public class GizmoObject : MonoBehaviour {
 
 	private void OnDrawGizmos()
 	{
-		Matrix4x4 mrx = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one);
-		Gizmos.matrix = mrx;
+		Gizmos.matrix = Matrix4x4.TRS(transform.position, transform.rotation, Vector3.one);
 		Gizmos.color = GColor;
 		Gizmos.DrawCube(Vector3.zero, transform.localScale);
 	}

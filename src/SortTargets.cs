@@ -12,7 +12,7 @@ public class SortTargets : MonoBehaviour
 		{
 			if (x == 0)
 			{
-				firstNode = piece.transform;
+				firstNode = piece;
 				x++;
 			}
 		}
