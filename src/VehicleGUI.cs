@@ -9,20 +9,20 @@ public class VehicleGUI : MonoBehaviour {
 	public Text speedText;
 	public Text GearText;
 
-	int gearst;
+	int gear;
 	float thisAngle = -150;
 
 	void FixedUpdate () 
 	{
 		VehicleControl control = transform.GetComponent<VehicleControl>();
 
-		gearst = control.currentGear;
+		gear = control.currentGear;
 		
 		speedText.text=((int)control.speed).ToString();
 
-		if (gearst > 0 && control.speed > 1) {
+		if (gear > 0 && control.speed > 1) {
 			GearText.color = Color.green;
-			GearText.text = gearst.ToString ();
+			GearText.text = gear.ToString ();
 		} else if (control.speed > 1) {
 			GearText.color = Color.red;
 			GearText.text = "R";
